@@ -159,7 +159,8 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return HasKey(key) ? int.Parse(load()[key]) : 0;
+            string value = GetString(key);
+            return (value == "") ? 0 : int.Parse(value);
         }
 
         public static void SetInt(string key, int value)
@@ -169,7 +170,8 @@ namespace UnityEngine
 
         public static string GetString(string key)
         {
-            return HasKey(key) ? load()[key] : "";
+            string value;
+            return load().TryGetValue(key, out value) ? value : "";
         }
 
         public static void SetString(string key, string value)
