@@ -48,7 +48,7 @@ public class Main : MonoBehaviour
         timer = 0;
         startTimer = 0;
         scoreText.text = "0";
-        playerLevel = (PlayerPrefs.HasKey("level")) ? PlayerPrefs.GetInt("level") : 0;
+        playerLevel = (PlayerPrefs.HasKey("level")) ? PlayerPrefs.GetInt("level") : 1;
 
         if(playerLevelText)
         {
@@ -79,7 +79,7 @@ public class Main : MonoBehaviour
 
         if(Input.GetKeyDown(KeyCode.Space))
         {
-            ScreenCapture.CaptureScreenshot("Screenshot_" + System.DateTime.Now.ToString("yyyyMMddHH:mm:ss"));
+            ScreenCapture.CaptureScreenshot("Screenshot_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".png");
         }
     }
 
@@ -261,8 +261,8 @@ public class Main : MonoBehaviour
             } else
             {
                 trueOrFalse = false;
-                // A false round replaces the result with a float drawn from within 10 of it.
-                result = Random.Range(result - 10, result + 10);
+                // A false round moves the result 1 to 9 up or down, so it never equals the true one.
+                result += (Random.Range(0, 2) == 0) ? Random.Range(1, 10) : -Random.Range(1, 10);
             }
         }
 

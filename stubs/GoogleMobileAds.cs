@@ -1,5 +1,6 @@
 // Stand-in for the banner-ad SDK's API (namespace GoogleMobileAds.Api). No network: loading a banner
-// prints one line with the ad unit, size, position and test devices.
+// prints one line with the ad unit, size, position and test devices, and the player shows it on screen
+// until it is destroyed.
 using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
@@ -37,7 +38,9 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        private string adUnitId;
+        public static List<BannerView> shown = new List<BannerView>();
+
+        public string adUnitId;
         private AdSize size;
         private AdPosition position;
 
@@ -51,6 +54,12 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             System.Console.WriteLine("Ad: unit " + adUnitId + ", size " + size + ", position " + position + ", test devices [" + string.Join(", ", request.testDevices) + "]");
+            shown.Add(this);
+        }
+
+        public void Destroy()
+        {
+            shown.Remove(this);
         }
     }
 }

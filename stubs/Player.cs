@@ -3,11 +3,13 @@
 //   tap NAME       a click on the visible object of that name
 //   space          the Space key
 //   wait SECONDS   frames of game time
-// After each line it prints the scene's name, each visible text and the time and level bars' lengths.
+// After each line it prints the scene's name, each visible text, the time and level bars' lengths and
+// each banner ad on screen.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -32,6 +34,7 @@ public static class Player
     public static void start()
     {
         Time.time = 0;
+        BannerView.shown.Clear();
         SceneManager.LoadScene("Menu");
         endFrame();
         show();
@@ -148,6 +151,7 @@ public static class Player
             GameObject shown = find(bar);
             if(shown) Console.WriteLine(bar + " length: " + shown.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
         }
+        foreach(BannerView banner in BannerView.shown) Console.WriteLine("Banner: " + banner.adUnitId);
         Console.WriteLine();
     }
 }

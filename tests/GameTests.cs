@@ -101,13 +101,14 @@ public class GameTests
     {
         play("tap Play", "tap TrueOrFalse");
         bool[] seen = new bool[2];
-        for(int round = 0; round < 20; round++)
+        // A false result can come within 1 of the true one, so many rounds are played.
+        for(int round = 0; round < 200; round++)
         {
             int shown = int.Parse(Main.main.calcText.text.Split(" = ")[1]);
             bool isTrue = Player.find("True").GetComponent<Option>().isTheRight;
             Assert.NotEqual(isTrue, Player.find("False").GetComponent<Option>().isTheRight);
-            if(isTrue) Assert.Equal(sum()[2], shown);
-            else Assert.InRange(shown, sum()[2] - 10, sum()[2] + 10);
+            Assert.Equal(isTrue, sum()[2] == shown);
+            if(!isTrue) Assert.InRange(shown, sum()[2] - 10, sum()[2] + 10);
             seen[isTrue ? 1 : 0] = true;
             play("right");
         }
@@ -210,19 +211,21 @@ public class GameTests
     [Fact]
     public void spaceWritesAScreenshotOfTheTexts()
     {
-        Match menu = Regex.Match(play("space"), @"Screenshot: (Screenshot_\d{10}:\d\d:\d\d)\n");
+        Match menu = Regex.Match(play("space"), @"Screenshot: (Screenshot_\d{14}\.png)\n");
         Assert.Contains("Level: LEVEL 1\n", File.ReadAllText(menu.Groups[1].Value));
         play("tap Play", "tap Main");
-        Match round = Regex.Match(play("space"), @"Screenshot: (Screenshot_\d{10}:\d\d:\d\d)\n");
+        Match round = Regex.Match(play("space"), @"Screenshot: (Screenshot_\d{14}\.png)\n");
         Assert.Contains("Calc: ", File.ReadAllText(round.Groups[1].Value));
     }
 
     [Fact]
-    public void bannerRequestNamesTheTestDeviceOnlyInTestMode()
+    public void gameOverShowsOneBannerNamingTheTestDeviceOnlyInTestMode()
     {
         play("tap Play", "tap Main");
         Assert.Contains("Ad: unit test-banner-unit, size SmartBanner, position Bottom, test devices [SIMULATOR]\n", play("wrong", "wait 1", "tap Retry"));
         AdManager.ad.isTest = false;
-        Assert.Contains("test devices []\n", play("wrong"));
+        string shown = play("wrong");
+        Assert.Contains("test devices []\n", shown);
+        Assert.Single(Regex.Matches(shown, "Banner: test-banner-unit\n"));
     }
 }
