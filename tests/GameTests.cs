@@ -101,7 +101,7 @@ public class GameTests
     {
         play("tap Play", "tap TrueOrFalse");
         bool[] seen = new bool[2];
-        // A false result can come within 1 of the true one, so many rounds are played.
+        // Many rounds, so that false results close to the true one come up.
         for(int round = 0; round < 200; round++)
         {
             int shown = int.Parse(Main.main.calcText.text.Split(" = ")[1]);
