@@ -25,7 +25,7 @@ public class Main : MonoBehaviour
 
     private Vector2 calcNumbers;
 
-    private Vector3 timeBarStartPosition;
+    private Vector3 timeBarStartScale;
 
     public Text calcText;
     public Text playerLevelText;
@@ -44,7 +44,7 @@ public class Main : MonoBehaviour
 
         // This holds the time bar's starting localScale, which resetBar restores after each
         // correct answer.
-        timeBarStartPosition = timeBar.transform.localScale;
+        timeBarStartScale = timeBar.transform.localScale;
         timer = 0;
         startTimer = 0;
         scoreText.text = "0";
@@ -68,7 +68,7 @@ public class Main : MonoBehaviour
 
         // Checking isAlive makes gameOver run once when the bar empties. Once it has run, the bar
         // stops draining.
-        if(timeBar.gameObject.transform.localScale.x <= 0 && isAlive)
+        if(timeBar.transform.localScale.x <= 0 && isAlive)
         {
             gameOver();
         } else
@@ -136,7 +136,7 @@ public class Main : MonoBehaviour
     
     private void resetBar()
     {
-        timeBar.transform.localScale = timeBarStartPosition;
+        timeBar.transform.localScale = timeBarStartScale;
     }
 
     private void setCalc()

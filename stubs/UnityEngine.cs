@@ -58,11 +58,6 @@ namespace UnityEngine
             SceneManager.objects.Add(this);
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         // An object shows only when it and every object it hangs under are active.
         public bool activeInHierarchy
         {
